@@ -206,8 +206,7 @@ public class Main : MonoBehaviour {
 		List<int> newList = new List<int> ();
 		for (int i = 0; i < animals; i++) {
 			int numRand = Random.Range (0, numSprites);
-			// Distinctness is checked against quizLeft, not newList, so newList may hold repeats.
-			while (quizLeft.Contains (numRand)) {
+			while (newList.Contains (numRand)) {
 				numRand = Random.Range (0, numSprites);
 			}
 			newList.Add (numRand);

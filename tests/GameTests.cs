@@ -152,4 +152,20 @@ public class GameTests {
 		Assert.Equal (new[] { "2", "5", "7" }, new[] { Digit ("Hundreds"), Digit ("Tens"), Digit ("Units") });
 		Assert.True (Find ("Hundreds").activeSelf);
 	}
+
+	[Fact]
+	public void FromLevelEightTheRightSideShowsMoreFaces () {
+		host.Type ("play");
+		host.Type ("tap");
+		for (int round = 0; round < 200; round++) {
+			int side = MoreFaces ();
+			Assert.NotEqual (0, side);
+			int score = Const.score;
+			host.Press (side == 1 ? "left" : "right");
+			Assert.Equal (score + 1, Const.score);
+			// Hoantat starts the next round at this level.
+			host.main.currentLevel = 8 + round % 2;
+			host.Settle ();
+		}
+	}
 }
