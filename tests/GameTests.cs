@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 // The engine's state is static, so the tests share one class and run one at a time.
