@@ -174,6 +174,9 @@ public class Main : MonoBehaviour {
 	}
 
 	public void Onclick(int traloi){
+		// One answer a round: NewLevel's faces turn the buttons on again.
+		Le.enabled = false;
+		Ri.enabled = false;
 		if (traloi == ketqua) {
 			Debug.Log ("Chuan :)");
 			Right ();

@@ -113,6 +113,8 @@ public class GameTests {
 	public void RightScoresWrongEndsAndBestIsKept () {
 		host.Type ("play");
 		host.Type ("tap");
+		// A second tap while the badge grows counts nothing.
+		host.Press (MoreFaces () == 1 ? "left" : "right");
 		host.Type (MoreFaces () == 1 ? "left" : "right");
 		Assert.Equal (1, Const.score);
 		Assert.Equal ("1", Digit ("Units"));
@@ -124,6 +126,10 @@ public class GameTests {
 		Assert.Equal ("Best: 1", host.main.best.text);
 		Assert.Equal (new Color (1f, 0.92f, 0.016f), host.main.best.color);
 		Assert.Equal (1, PlayerPrefs.GetInt ("best", 0));
+		// Behind the Game Over panel the answers count nothing.
+		host.Type ("left");
+		host.Type ("right");
+		Assert.Equal (1, Const.score);
 
 		host.Type ("Replay");
 		host.Type ("tap");
