@@ -149,19 +149,19 @@ public class Main : MonoBehaviour {
 		// currentLevel is the number of faces per side; the buttons stay disabled until every face
 		// has been shown.
 		if (currentface < currentLevel) {
-			int num1 = quizLeft [currentface];
-			int num2 = quizRight [currentface];
-			if (num1 > -1) {
+			int numLeft = quizLeft [currentface];
+			int numRight = quizRight [currentface];
+			if (numLeft > -1) {
 				faceLeft.color = new Color (255, 255, 255, 255);
-				faceLeft.sprite = sprites[num1];
+				faceLeft.sprite = sprites[numLeft];
 			} else {
 				// A -1 entry hides that window's face by setting alpha to zero instead of changing
 				// the sprite.
 				faceLeft.color = new Color (255, 255, 255, 0);
 			}
-			if (num2 > -1) {
+			if (numRight > -1) {
 				faceRight.color = new Color (255, 255, 255, 255);
-				faceRight.sprite = sprites [num2];
+				faceRight.sprite = sprites [numRight];
 			} else {
 				faceRight.color = new Color (255, 255, 255, 0);
 			}
